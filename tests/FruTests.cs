@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using Intel.SSR.Formats.Fru;
 using Intel.SSR.Hardware.EEproms;
@@ -55,6 +56,43 @@ namespace Intel.SSR.Hardware.Fru.Tests
             FruFile fruFile = new FruFile();
             fruFile.Load(image);
             Assert.Throws<FruEmptyExcpetion>(() => fruFile.ReadBoarInfoArea());
+        }
+
+        [Fact]
+        public void UsbReadsFileAtLabelledDriveAndCachesBoardArea()
+        {
+            // On Linux each mount point is a drive whose volume label is its path, so "/" plays the stick.
+            string name = "fru-" + Guid.NewGuid().ToString("N");
+            File.WriteAllBytes("/" + name + ".dat", Image);
+            try
+            {
+                IFruEEprom fru = Factory<IFruEEprom>.Create<FruUsb>("/", name);
+                Assert.Equal(Image, fru.ReadRawFruContent());
+                Assert.Equal(Entries, Read(fru));
+
+                File.Delete("/" + name + ".dat");
+                Assert.Equal(Entries, Read(fru));
+            }
+            finally
+            {
+                File.Delete("/" + name + ".dat");
+            }
+        }
+
+        [Fact]
+        public void UsbErrorsTellMissingStickFromMissingFile()
+        {
+            Exception noStick = Assert.Throws<Exception>(() => new FruUsb("NO-SUCH-STICK", null).ReadRawFruContent());
+            Assert.Equal("'NO-SUCH-STICK' USB device was not found.", noStick.Message);
+
+            Exception noFile = Assert.Throws<Exception>(() => new FruUsb("/", "fru-" + Guid.NewGuid().ToString("N")).ReadBoarInfoArea());
+            Assert.Equal("Board info FRU file was not found.", noFile.Message);
+        }
+
+        [Fact]
+        public void FactoryThrowsWhereNoConstructorTakesTheArguments()
+        {
+            Assert.Throws<MissingMethodException>(() => Factory<IFruEEprom>.Create<FruEEpromI2c>("not an EEPROM"));
         }
     }
 }
