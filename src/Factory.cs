@@ -19,10 +19,9 @@ namespace Intel.SSR.Hardware.Fru
         public static T Create<Tderived>(params object[] args) 
             where Tderived : T
         {
-            Type type=typeof(Tderived);
             // The constructor is chosen at run time from the types of args; if no constructor
             // matches, Activator throws instead of returning null.
-            return (T)Activator.CreateInstance(type, args);
+            return (T)Activator.CreateInstance(typeof(Tderived), args);
         }
     }
 }
