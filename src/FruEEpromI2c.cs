@@ -42,15 +42,15 @@ namespace Intel.SSR.Hardware.Fru
                 throw new FruEmptyExcpetion(
                     string.Format("'Board Info Area' section is not valid in FRU device! read byte: {0:x2}", tmpBuff[0]));
             // Offset in bytes, e.g. a stored value of 1 gives 8, so the area starts at byte 8.
-            int boardAreaLen = tmpBuff[0]*8;
+            int boardAreaOffset = tmpBuff[0]*8;
 
-            // The byte after the area start (offset + 1) is read as a count in 8-byte units.
-            tmpBuff = eepromInterface.ReadBytes((uint) (boardAreaLen + 1), 1);
+            // The byte after the area start (offset + 1) is the area's length in 8-byte units.
+            tmpBuff = eepromInterface.ReadBytes((uint) (boardAreaOffset + 1), 1);
 
-            int numberOfBoardFields = tmpBuff[0];
-            // Reads from address 0 through the end of the area, e.g. offset byte 1 and count 2
+            int boardAreaLength = tmpBuff[0];
+            // Reads from address 0 through the end of the area, e.g. offset byte 1 and length 2
             // give 8 + 16 = 24 bytes, so the result includes the common header.
-            tmpBuff = eepromInterface.ReadBytes(0, boardAreaLen + (numberOfBoardFields*8));
+            tmpBuff = eepromInterface.ReadBytes(0, boardAreaOffset + (boardAreaLength*8));
             return tmpBuff;
         }
     }
