@@ -50,8 +50,7 @@ namespace Intel.SSR.Hardware.Fru
             int boardAreaLength = tmpBuff[0];
             // Reads from address 0 through the end of the area, e.g. offset byte 1 and length 2
             // give 8 + 16 = 24 bytes, so the result includes the common header.
-            tmpBuff = eepromInterface.ReadBytes(0, boardAreaOffset + (boardAreaLength*8));
-            return tmpBuff;
+            return eepromInterface.ReadBytes(0, boardAreaOffset + (boardAreaLength*8));
         }
     }
 }
