@@ -50,9 +50,8 @@ namespace Intel.SSR.Hardware.Fru
             {
                 bool deviceFound = false;
                 bool fileFound = false;
-                DriveInfo[] driveInfo = DriveInfo.GetDrives();
 
-                foreach (DriveInfo drive in driveInfo)
+                foreach (DriveInfo drive in DriveInfo.GetDrives())
                 {
                     // Drives that are not ready throw when VolumeLabel is read; the empty catch
                     // skips them so the search continues.
